@@ -537,7 +537,7 @@ namespace Sage.Presentation.FileTools
 
                 foreach (ListViewItem item in listView.Items)
                 {
-                    if (item.Checked)
+                    if (!((IFileSystemNode)item.Tag).FlagAttribute("SKIP"))
                         item.SubItems[StateCol].Text = actionStateName;
                     else
                         item.SubItems[StateCol].Text = skipStateName;
