@@ -28,7 +28,7 @@ namespace Syncfusion.Windows.Forms.Tools
 		private int typedLength;
 		private bool appending;
 
-		#region Properties
+		#region Settings, kept as plain values
 
 		public string AccessibleDescription;
 		public string AccessibleName;
