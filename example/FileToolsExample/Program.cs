@@ -57,13 +57,15 @@ namespace FileToolsExample
 		/// </summary>
 		private static void MarkDestinations(string source, string destination)
 		{
+			string sourceRoot = Path.GetFullPath( source );
+			string destRoot = Path.GetFullPath( destination );
 			Hashtable destByPath = new Hashtable();
 			foreach ( IFileSystemNode node in AllNodes( destFiles ) )
-				destByPath[RelativePath( destination, node )] = node;
+				destByPath[RelativePath( destRoot, node )] = node;
 
 			foreach ( IFileSystemNode node in AllNodes( files ) )
 			{
-				IFileSystemNode destNode = destByPath[RelativePath( source, node )] as IFileSystemNode;
+				IFileSystemNode destNode = destByPath[RelativePath( sourceRoot, node )] as IFileSystemNode;
 				if ( destNode != null )
 				{
 					node.Attributes["DESTINATION"] = destNode;
@@ -77,9 +79,12 @@ namespace FileToolsExample
 			return set.Match( Match.Or( Match.FileNode, Match.DataFileNode ) );
 		}
 
-		private static string RelativePath(string folder, IFileSystemNode node)
+		/// <summary>
+		/// The node's path below root, a full path.
+		/// </summary>
+		private static string RelativePath(string root, IFileSystemNode node)
 		{
-			return node.Name.Path.Substring( Path.GetFullPath( folder ).Length ).TrimStart( Path.DirectorySeparatorChar );
+			return node.Name.Path.Substring( root.Length ).TrimStart( Path.DirectorySeparatorChar );
 		}
 
 		private static void nameBox_NameTextChanged(object sender, EventArgs e)
