@@ -118,10 +118,22 @@ namespace Sage.Presentation.FileTools
             // load the list of source files.
             Reset(conds, files);
 
-            if (destFiles != null)
+            if (destFiles != null && this.listView.Columns.Contains(destCol))
             {
                 IFileSystemNode[] nodes = destFiles.Match(Match.Conditions(conds));
-                LoadListView(nodes);
+
+                // fill the empty destination paths of the source files of the same name.
+                foreach (IFileSystemNode destNode in nodes)
+                {
+                    foreach (ListViewItem item in this.listView.Items)
+                    {
+                        if (item.SubItems[NameCol].Text == destNode.Name.BasenameExt &&
+                            item.SubItems[DestCol].Text == String.Empty)
+                        {
+                            item.SubItems[DestCol].Text = destNode.Name.Path;
+                        }
+                    }
+                }
             }
         }
 
@@ -458,7 +470,7 @@ namespace Sage.Presentation.FileTools
 
                 this.menuAction.Text = actionStateName;
 
-                int index = 1;
+                int index = actionStateName.Length > 1 ? 1 : 0;
                 while (actionStateName.Substring(index , 1).ToUpper() == "N" ||
                        actionStateName.Substring(index , 1).ToUpper() == "B" ||
                        actionStateName.Substring(index , 1).ToUpper() == "H")

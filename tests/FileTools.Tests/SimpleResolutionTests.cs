@@ -95,14 +95,19 @@ namespace FileTools.Tests
 			FileSet destFiles = new FileSet( System.IO.Path.Combine( Helpers.SampleFolder, "sub" ) );
 			IFileSystemNode a = Helpers.Node( files, "a.txt" );
 			a.Attributes["CONDITIONS"] = OpConditions.DestinationExists;
-			a.Attributes["DESTINATION"] = Helpers.Node( destFiles, "b.txt" );
+			IFileSystemNode destB = Helpers.Node( destFiles, "b.txt" );
+			a.Attributes["DESTINATION"] = destB;
+			// The destination set's own hits fill the column of the source file of their name.
+			Helpers.Node( files, "b.txt" ).Attributes["CONDITIONS"] = OpConditions.DestinationExists;
+			destB.Attributes["CONDITIONS"] = OpConditions.DestinationExists;
 			resolution.DisplayDestinationColumn = true;
 			form = Helpers.Show( resolution );
 			resolution.Reset( OpConditions.DestinationExists, files, destFiles );
 
 			Assert.Equal( "Destination Path", listView.Columns[2].Text );
-			Assert.Equal( new string[] { "Include", "a.txt", Helpers.Node( destFiles, "b.txt" ).Name.Path, a.Name.Path },
-				Texts( (ListViewItem)Assert.Single( listView.Items ) ) );
+			Assert.Equal( 2, listView.Items.Count );
+			Assert.Equal( new string[] { "Include", "a.txt", destB.Name.Path, a.Name.Path }, Texts( Row( "a.txt" ) ) );
+			Assert.Equal( destB.Name.Path, Row( "b.txt" ).SubItems[2].Text );
 		}
 
 		[Fact]
