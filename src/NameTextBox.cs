@@ -113,7 +113,7 @@ namespace Sage.Presentation.FileTools
 			// 
 			this.menuDateTime.Index = 0;
 			this.menuDateTime.Text = "Date/Time Stamp";
-			this.menuDateTime.Click += new System.EventHandler(this.menuDataTime_Click);
+			this.menuDateTime.Click += new System.EventHandler(this.menuDateTime_Click);
 			// 
 			// menuNumeric
 			// 
@@ -184,7 +184,7 @@ namespace Sage.Presentation.FileTools
 			insertMenu.Show( appendButton, showAt );
 		}
 
-		private void menuDataTime_Click(object sender, System.EventArgs e)
+		private void menuDateTime_Click(object sender, System.EventArgs e)
 		{
 			// Uses the trimmed name, so "Backup " becomes "Backup-%dt%". An empty or all-space box
 			// gets the bare placeholder with no leading dash.
