@@ -618,7 +618,7 @@ namespace Sage.Presentation.FileTools
         /// <param name="item"></param>
         private void ToggleState(ListViewItem item)
         {
-            if (item.SubItems[0].Text == this.actionStateName)
+            if (item.SubItems[StateCol].Text == this.actionStateName)
             {
                 this.SetSkipState(item);
             }
@@ -645,14 +645,14 @@ namespace Sage.Presentation.FileTools
 
             if (result)
             {
-                item.SubItems[0].Text = this.actionStateName;
+                item.SubItems[StateCol].Text = this.actionStateName;
                 IFileSystemNode node = (IFileSystemNode)item.Tag;
                 node.Attributes["SKIP"] = false;
             }
             else
             {
                 string defaultMsg = String.Format(resourceManager.GetString("CANNOT_PERFORM_ACTION"),
-                                                   this.ActionStateName, item.SubItems[1].Text);
+                                                   this.ActionStateName, item.SubItems[NameCol].Text);
                 MessageBox.Show(String.Format("{0}\n\n{1}", defaultMsg, msg),
                                 this.resourceManager.GetString("FILE_TOOLS"),
                                 MessageBoxButtons.OK,
@@ -666,7 +666,7 @@ namespace Sage.Presentation.FileTools
         /// <param name="item">A list view Item (a row in the listview control).</param>
         private void SetSkipState(ListViewItem item)
         {
-            item.SubItems[0].Text = this.skipStateName;
+            item.SubItems[StateCol].Text = this.skipStateName;
             IFileSystemNode node = (IFileSystemNode)item.Tag;
             node.Attributes["SKIP"] = true;
         }
